@@ -1,0 +1,11 @@
+using Prism.Mvvm;
+
+namespace Talbefen.Support.PBXMigrationTool.Models
+{
+    public class UploadFileModel : BindableBase
+    {
+        public UploadFileModel()
+        {
+        }
+    }
+}
