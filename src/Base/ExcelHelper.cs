@@ -407,21 +407,23 @@ namespace Talbefen.Support.PBXMigrationTool.Base
         }
         
        /// <summary>
-       /// Cells are joined with commas and no quoting. An empty array gives "".
+       /// Cells are joined with commas. A cell that holds a comma, a quote or a line break is
+       /// quoted, with its quotes doubled. An empty array gives "".
        /// </summary>
        public static string AddComma(string[] cells)
         {
             string line = "";
             for (int t = 0; t < cells.Length; t++)
             {
+                string cell = cells[t].IndexOfAny(new[] { ',', '"', '\r', '\n' }) < 0 ? cells[t] : "\"" + cells[t].Replace("\"", "\"\"") + "\"";
                 if (t != cells.Length - 1)
                 {
-                    line += cells[t];
+                    line += cell;
                     line += ',';
                 }
                 else
                 {
-                    line += cells[t];
+                    line += cell;
                 }
             }
             return line;

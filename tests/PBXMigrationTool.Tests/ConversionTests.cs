@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using Microsoft.VisualBasic.FileIO;
 using Talbefen.Support.PBXMigrationTool.Base;
 using Xunit;
 
@@ -23,7 +24,7 @@ namespace Talbefen.Support.PBXMigrationTool.Tests
 
         private const string ThreeCxContacts = """
             FirstName,LastName,Company,Email,Business,Business2,BusinessFax,Mobile,Mobile2,Home,Home2,HomeFax,Other
-            Cy,Orr,Acme,cy@x.test,0101,0102,0103,0611,0612,0201,0202,0203,0301
+            Cy,Orr,"Acme, Inc.",cy@x.test,0101,0102,0103,0611,0612,0201,0202,0203,0301
             Di,Poe,Bolt,di@x.test,0111,0112,0113,0621,0622,0211,0212,0213,0311
             """;
 
@@ -76,12 +77,16 @@ namespace Talbefen.Support.PBXMigrationTool.Tests
         internal static string[][] Read(string name, string header, int columns)
         {
             string path = AppDomain.CurrentDomain.BaseDirectory + @"\output\" + name;
-            string[] lines = File.ReadAllLines(path);
+            var rows = new List<string[]>();
+            using (var parser = new TextFieldParser(path) { Delimiters = new[] { "," }, HasFieldsEnclosedInQuotes = true, TrimWhiteSpace = false })
+            {
+                Assert.Equal(header, parser.ReadLine());
+                while (!parser.EndOfData)
+                    rows.Add(parser.ReadFields());
+            }
             File.Delete(path);
-            Assert.Equal(header, lines[0]);
-            var rows = lines.Skip(1).Select(line => line.Split(',')).ToArray();
             Assert.All(rows, row => Assert.Equal(columns, row.Length));
-            return rows;
+            return rows.ToArray();
         }
 
         internal static string[] At(string[] row, params int[] indices)
@@ -93,7 +98,7 @@ namespace Talbefen.Support.PBXMigrationTool.Tests
         {
             var rows = Read("3CX_P_Contacts.csv", ExcelHelper.headers_contacts_P, 20);
             Assert.Equal(2, rows.Length);
-            Assert.Equal("Cy,Orr,Acme,cy@x.test,0101,0102,0103,0611,0612,0201,0202,0203,0301,,,,,,,", string.Join(",", rows[0]));
+            Assert.Equal("Cy,Orr,Acme, Inc.,cy@x.test,0101,0102,0103,0611,0612,0201,0202,0203,0301,,,,,,,", string.Join(",", rows[0]));
             Assert.Equal(new[] { "Di", "0113", "0311", "" }, At(rows[1], 0, 6, 12, 13));
         }
 
