@@ -669,9 +669,9 @@ namespace Talbefen.Support.PBXMigrationTool.Base
                         //修改
                         UpdateCellsVlaue(P_cells, headerValueDict);
                         //extension特殊处理
-                        P_cells[9] = Empty_extensoin(P_cells[9], P_cells[7]);
                         // An empty registration password falls back to the extension number at
                         // index 7. A missing column (" ") is not empty, so it is kept as is.
+                        P_cells[9] = Empty_extensoin(P_cells[9], P_cells[7]);
                         P_cells[12] = yesno_10(P_cells[12]);
                         // Skipping password verification means no PIN authentication, so "yes"
                         // gives "0".
