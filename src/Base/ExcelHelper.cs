@@ -1020,7 +1020,7 @@ namespace Talbefen.Support.PBXMigrationTool.Base
                     while (!parser.EndOfData)
                     {
                         //读取行
-                        var SAECells = parser.ReadFields();
+                        var SCECells = parser.ReadFields();
                        
                             //初始化 P_extension格式
                             var P_cells = new string[]
@@ -1028,7 +1028,7 @@ namespace Talbefen.Support.PBXMigrationTool.Base
                                 "0","0", "allowbeingspy", "dtmfmode", "transport", "qualify", "t38support", "enablesrtp","0","0" , "1","maxduration","1", "Default_Outbound_Route", "1","1","1","1","0","","inbound","ringing", "Default_Ext_Outbound Call Frequency"};//P_extension
                             /*pbx1_call_waiting_busy_mode	null,变成0
                              */
-                            Dictionary<string,string> headerValueDict = GetCellsValue(SAECells, h);
+                            Dictionary<string,string> headerValueDict = GetCellsValue(SCECells, h);
 
                             UpdateCellsVlaue(P_cells, headerValueDict);
                             //extension特殊处理
@@ -1078,14 +1078,14 @@ namespace Talbefen.Support.PBXMigrationTool.Base
                     while (!parser.EndOfData)
                     {
                         //读取行
-                        var SAECells = parser.ReadFields();
+                        var SCECells = parser.ReadFields();
                             //初始化 P_extension格式
                             var P_cells = new string[]
                             { "username", "", "email", "mobile", "", "", "username", "callerid", "registername", "registerpassword", "maxregistrations", "", "hasvoicemail","1","vmsecret","no","no","0","0","0","1","0","0",
                                 "0", "allowbeingspy", "dtmfmode", "transport", "qualify", "t38support", "enablesrtp","0","1", "maxduration", "1", "Default_Outbound_Route", "1","1","1","1","0","","inbound","ringing", "Default_Ext_Outbound Call Frequency"};//P_extension
                             /*pbx1_call_waiting_busy_mode	null,变成0
                              */
-                            Dictionary<string,string> headerValueDict = GetCellsValue(SAECells, h);
+                            Dictionary<string,string> headerValueDict = GetCellsValue(SCECells, h);
 
                             UpdateCellsVlaue(P_cells, headerValueDict);
                             if (int.TryParse(P_cells[10], out int maxRegistrations) && maxRegistrations > 3)
